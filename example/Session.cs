@@ -16,7 +16,8 @@ namespace Example
 
 		public Session(string dataFolder, int? seed = null)
 		{
-			var en = CultureInfo.GetCultureInfo("en-US");
+			var en = (CultureInfo)CultureInfo.GetCultureInfo("en-US").Clone();
+			en.NumberFormat.NumberDecimalDigits = 2; // this machine's culture data says 3; the phone shows 2
 			CultureInfo.CurrentCulture = CultureInfo.DefaultThreadCurrentCulture = en;
 			Scenes.RegisterAll();
 			Host.Reset(dataFolder);
@@ -72,6 +73,7 @@ namespace Example
 			{
 				errors.Add("error: " + (e is IndexOutOfRangeException || e is FormatException ? "bad arguments for " + cmd : e.GetType().Name + ": " + e.Message));
 			}
+			if (Host.SceneName != scene) Host.Frame(); // a new scene's Start runs before its first Update, as Unity shows it
 			errors.AddRange(Changes());
 			return errors;
 		}

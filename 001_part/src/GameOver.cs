@@ -41,7 +41,7 @@ public class GameOver : MonoBehaviour
         }
         // This removes saved progress together with every PlayerPrefs key, including the curio
         // unlock keys.
-        File.Delete(Application.persistentDataPath + "SaveFile.dat");
+        File.Delete(Path.Combine(Application.persistentDataPath, "SaveFile.dat"));
         PlayerPrefs.DeleteAll();
         // Buttons stay hidden for three seconds after this starts.
         yield return new WaitForSeconds((float) 3);

@@ -41,7 +41,7 @@ public class Quick600 : Ticket
             for (int j = Multipliers.Length; j>0; j--)
             {
                 float rand = Random.Range(0f, 100f);
-                if (rand < RandMultipchances[j - 1]* luck)
+                if (rand < RandMultipchances[j - 1]* Luck)
                 {
                     bingo = Multipliers[j - 1];
                     Lucky = true;

@@ -78,7 +78,7 @@ public class RobertTicket : Ticket
         {
 
             chance = UnityEngine.Random.Range(0, 101);
-            if (chance < 3 * luck)
+            if (chance < 3 * Luck)
             {
                 Debug.Log("Success");
                 bool KeyPlaced = false;
@@ -119,7 +119,7 @@ public class RobertTicket : Ticket
         else
         {
             chance = UnityEngine.Random.Range(0, 101);
-            if (chance < 1 * luck)
+            if (chance < 1 * Luck)
             {
                 Debug.Log("Success2");
                 bool KeyPlaced = false;

@@ -317,6 +317,7 @@ public class ScratchOffManager : MonoBehaviour, RealTimeMultiplayerListener
         if (Controls2_0._Controls.money > 5000)
         {
             Controls2_0._Controls.money -= 5000;
+            Controls2_0._Controls.DisplayMoney = Controls2_0._Controls.money;
             Controls2_0._Controls.UpdateMoney(0);
 
             string burnIt = "T";
@@ -363,6 +364,7 @@ public class ScratchOffManager : MonoBehaviour, RealTimeMultiplayerListener
         if (Controls2_0._Controls.money > 1000)
         {
             Controls2_0._Controls.money -= 1000;
+            Controls2_0._Controls.DisplayMoney = Controls2_0._Controls.money;
             Controls2_0._Controls.UpdateMoney(0);
             FlameRetardantBonus += .1f;
             // Shows the bonus in whole units: 0.3 s becomes "+3". Rounding hides float drift from
@@ -385,6 +387,7 @@ public class ScratchOffManager : MonoBehaviour, RealTimeMultiplayerListener
         if (Controls2_0._Controls.money > 10000)
         {
             Controls2_0._Controls.money -= 10000;
+            Controls2_0._Controls.DisplayMoney = Controls2_0._Controls.money;
             Controls2_0._Controls.UpdateMoney(0);
 
             // Stays disabled until the opponent sends 'b', so only one bomb at a time can be in
@@ -439,6 +442,7 @@ public class ScratchOffManager : MonoBehaviour, RealTimeMultiplayerListener
             if (Controls2_0._Controls.money > 5000)
             {
                 Controls2_0._Controls.money -= 5000;
+                Controls2_0._Controls.DisplayMoney = Controls2_0._Controls.money;
                 Controls2_0._Controls.UpdateMoney(0);
                 isBombDiffusal = true;
                 SpecialText.text = "You no longer fear bombs";
@@ -487,6 +491,7 @@ public class ScratchOffManager : MonoBehaviour, RealTimeMultiplayerListener
         if (Controls2_0._Controls.money > 15000)
         {
             Controls2_0._Controls.money -= 15000;
+            Controls2_0._Controls.DisplayMoney = Controls2_0._Controls.money;
             Controls2_0._Controls.UpdateMoney(0);
 
             string fist = "F";
@@ -520,9 +525,10 @@ public class ScratchOffManager : MonoBehaviour, RealTimeMultiplayerListener
     {
         if (!isShielded)
         {
-            if (Controls2_0._Controls.money > 10000)
+            if (Controls2_0._Controls.money > 15000)
             {
                 Controls2_0._Controls.money -= 15000 ;
+                Controls2_0._Controls.DisplayMoney = Controls2_0._Controls.money;
                 Controls2_0._Controls.UpdateMoney(0);
                 isShielded = true;
                 SpecialText.text = "Bring on the pounding";

@@ -34,6 +34,7 @@ public class Sewers : MonoBehaviour {
 	}
 
 	public void OnEnter () {
+		HasKey = Inventory._Inventory.InventoryOnHand.Contains (Key);
 		if (HasKey) {
 			EntranceText.text = "You enter the key and turn.\n*CLICK*\n SUCCESS! YOU'RE IN!";
 			Invoke ("Enter", 4);

@@ -41,11 +41,11 @@ public class qualitySets : MonoBehaviour {
     }
 
     public void OnScratchToggled() {
-        GameSettings._GameSettings.ScratchingParticles = ScratchParticles.isOn;
+        if (GameSettings._GameSettings != null) GameSettings._GameSettings.ScratchingParticles = ScratchParticles.isOn;
     }
 
     public void OnFallingMoney() {
-        GameSettings._GameSettings.FallingMoney = FallingMoney.isOn;
+        if (GameSettings._GameSettings != null) GameSettings._GameSettings.FallingMoney = FallingMoney.isOn;
     }
 
     public void LoadQualitySettings() {
