@@ -72,11 +72,9 @@ namespace Example
 			t = dump.transform;
 			d.Status = Text("DiveStatus", t, "A smelly dumpster. Anything good inside?");
 			d.Events = events;
-			d.Main = dump;
 			d.DiveButton = Button("Dive", t, () => d.Dive()).gameObject;
 			d.SecretObject = Obj("Portal", t, active: false);
 			Button("Jump", d.SecretObject.transform, () => d.Jump());
-			d.SecretStoreBlue = Obj("SecretStoreBlue", t);
 			Button("CloseAlley", alley.transform, () => alley.SetActive(false));
 
 			// S39 the bin behind the back door: bags fly up, the catcher follows a drag
@@ -86,7 +84,6 @@ namespace Example
 			t = bin.transform;
 			d2.Status = Text("BinStatus", t, "A bin full of garbage bags. Dive in?");
 			d2.Events = new List<string>(events) { "SecretStore" };
-			d2.Main = bin;
 			d2.Outside = Obj("Outside", t);
 			d2.Inside = Obj("Inside", t, active: false);
 			d2.DiveButton = Button("DiveIn", d2.Outside.transform, () => d2.Dive()).gameObject;
@@ -95,7 +92,6 @@ namespace Example
 			Add<DumpsterCol>(Box("Catcher", d2.Inside.transform, new Vector3(0, 0, 0), new Vector3(6, 1, 1))).Dumpster = d2;
 			d2.SecretObject = Obj("BinPortal", t, active: false);
 			Button("BinJump", d2.SecretObject.transform, () => d2.Jump());
-			d2.SecretStoreBlue = Obj("BinSecret", t);
 			var bag = Prefab("GarbageBag");
 			Add<BoxCollider>(bag).size = new Vector3(2, 2, 1);
 			d2.GarbageBag = Add<Rigidbody>(bag);
@@ -125,7 +121,7 @@ namespace Example
 			Button("SewerDoor", sw.Entrance.transform, () => sw.OnEnter());
 			sw.Lobby = Obj("Lobby", t, active: false);
 			sw.ConsumableQuantity = Text("ConsumableQuantity", sw.Lobby.transform, "Potions for sale, yellow money only.");
-			string[] potions = { "1,3", "2,3", "3,5", "4,4", "5,4", "6,6" };
+			string[] potions = { "1,1", "2,1", "3,2", "4,2", "5,2", "6,3" };
 			for (int i = 0; i < 6; i++)
 			{
 				string p = potions[i];

@@ -25,7 +25,7 @@ public class PanelTests : IDisposable
 	static T Get<T>(string name) => Host.Find(name).GetComponent<T>();
 	void Run(params string[] lines) { foreach (var l in lines) s.Run(l); }
 
-	// A card or a catcher drag: screen pixels of a world point (camera at 0,0, orthographic size 5)
+	// Holds a finger on a combat card at world x (y -3.5): the camera maps 1 unit to 192 pixels around the centre
 	void Scratch(float x) => Run($"touch {540 + x * 192} 288", "wait 0.7", "release");
 
 	// Into the sewers with the key and a fight with that encounter file
@@ -111,7 +111,7 @@ public class PanelTests : IDisposable
 	public void TimeAwayCountsOnlyInsideTheEightHourWindow()
 	{
 		Run("click OpenHirelings", "click HireAndre0");
-		foreach (var (away, elapsed, earned) in new[] { (1, "0", "$360"), (3, "25200", "$360") })
+		foreach (var (away, elapsed, earned) in new[] { (1, "0", "$360"), (3, "21600", "$720") })
 		{
 			Run("click Collect", "pause");
 			var lines = File.ReadAllLines(Path.Combine(dir, "Hirelings"));
@@ -119,11 +119,11 @@ public class PanelTests : IDisposable
 			lines[2] = elapsed;
 			File.WriteAllLines(Path.Combine(dir, "Hirelings"), lines);
 			Run("resume");
-			Assert.Equal("Earnings:\n" + earned, T("Earnings")); // 0.1 a second for 3600 s
+			Assert.Equal("Earnings:\n" + earned, T("Earnings")); // 0.1 a second: 1 h away, or the 2 h left of 8
 		}
 		Assert.Equal("28800", F("Hirelings").Split('\n')[2].Trim());
 		Run("wait 10");
-		Assert.Equal("Earnings:\n$360", T("Earnings"));
+		Assert.Equal("Earnings:\n$720", T("Earnings")); // the window is used up
 	}
 
 	[Fact]
@@ -236,9 +236,9 @@ public class PanelTests : IDisposable
 		for (int i = 0; i < 2; i++) Run("click LeaveSewers", "click OpenSewers");
 		Assert.Equal("$7", T("YellowMoney"));
 		Run("click BuyPotion3");
-		Assert.Equal("$2", T("YellowMoney"));
+		Assert.Equal("$5", T("YellowMoney"));
 		Assert.Equal("You own 1", T("ConsumableQuantity"));
-		Assert.Equal("2", F("Sewers"));
+		Assert.Equal("5", F("Sewers"));
 		Assert.Equal("1", File.ReadAllLines(Path.Combine(dir, "Consumables"))[3]);
 	}
 

@@ -126,12 +126,13 @@ public class SceneTests : IDisposable
 		Assert.Equal("Menu", Host.SceneName);
 		Go("click Continue", "wait 3");
 		s.Run("seed 146");
+		int shown = Host.Printed.Count;
 		s.Run("click Escape");
-		Assert.Equal("Store 3.0", Host.SceneName);
-		// the taxes stay owed, so the store's load sends the player straight back
-		Assert.Equal(new[] { "4000", "41" }, new[] { Save[7], Save[8] });
-		s.Run("wait 0.1");
+		// out to the store; the taxes stay owed, so the store's load sends the player straight back
+		Assert.Contains("[sound] StoreMusic", Host.Printed.Skip(shown));
 		Assert.Equal("Prison", Host.SceneName);
+		Assert.Equal(new[] { "4000", "41" }, new[] { Save[7], Save[8] });
+		Assert.False(File.Exists(F("Escape")));
 	}
 
 	[Fact]

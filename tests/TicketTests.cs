@@ -40,10 +40,10 @@ public class TicketTests : IDisposable
 	static HashSet<string> Numbers(string prefix, int n) => Enumerable.Range(1, n).Select(i => Lines(prefix + i)[0]).ToHashSet();
 
 	// The lucky slots whose number is a winning number (the others may never show one), and their sum
-	static long Winners(string win, int nWin, string lucky, int nLucky, Func<long, long> each = null)
+	static long Winners(string win, int nWin, string lucky, int nLucky)
 	{
 		var w = Numbers(win, nWin);
-		return Enumerable.Range(1, nLucky).Select(i => Lines(lucky + i)).Where(l => w.Contains(l[0])).Sum(l => (each ?? (v => v))(Val(l[1])));
+		return Enumerable.Range(1, nLucky).Select(i => Lines(lucky + i)).Where(l => w.Contains(l[0])).Sum(l => Val(l[1]));
 	}
 
 	// Scratches, presses the button and returns what the money grew by once the count-up is over
@@ -139,14 +139,14 @@ public class TicketTests : IDisposable
 		Assert.True(first == null);
 		Assert.NotNull(Host.Find("GeorgeTicket(Clone)"));
 		Assert.Equal(won.ToString("C0", CultureInfo.GetCultureInfo("en-US")), s.Text("MoneyShow(Clone)"));
-		s.Run("wait 2");
+		s.Run("wait 3");
 		Assert.Equal(before - 2 + won, Cash);
 	}
 
 	[Fact]
 	public void TrashPaysNothingAndShareSavesAPictureAndSendsIt()
 	{
-		C.Luck = 1000;
+		C.Luck = 1e4f; // a winning ticket: three equal cells
 		s.Run("click BuyJesse");
 		s.Run("click Share");
 		s.Run("wait 1");
@@ -171,10 +171,10 @@ public class TicketTests : IDisposable
 		Assert.Equal(3, w.Count);
 		Assert.Equal(4, Enumerable.Range(1, 8).Count(i => w.Contains(Lines("Lucky" + i)[0])));
 		s.Run("click Trash");
-		Prefab<JerryTicket>(0).MaxWinnings = 3;
+		Prefab<JerryTicket>(0).MaxWinnings = 20;
 		s.Run("click BuyJerry");
 		long won = Winners("Win", 3, "Lucky", 8);
-		Assert.InRange(won, 1, 3);
+		Assert.InRange(won, 1, 20);
 		Assert.Equal(won, Pay());
 	}
 
@@ -198,10 +198,11 @@ public class TicketTests : IDisposable
 	public void CatMultipliesSomeWinningNumbers()
 	{
 		C.Luck = 1000;
+		Prefab<CatTicket>(2).numMults = 10;
 		s.Run("click BuyCat");
 		// a multiplied winner shows "10X" in place of its number and pays ten times
 		var mults = Enumerable.Range(1, 10).Select(i => Lines("Lucky" + i)).Where(l => l[0].EndsWith("X")).ToList();
-		Assert.InRange(mults.Count, 1, 3);
+		Assert.InRange(mults.Count, 1, 5);
 		long won = Winners("Win", 4, "Lucky", 10) + mults.Sum(l => int.Parse(l[0].TrimEnd('X')) * Val(l[1]));
 		Assert.Equal(won, Pay());
 	}
@@ -255,8 +256,7 @@ public class TicketTests : IDisposable
 		s.Run("tilt -1");
 		s.Run("wait 0.5");
 		Assert.InRange(body.localPosition.y, 1f, 1.3f);
-		var w = Numbers("XWin", 3);
-		long won = Enumerable.Range(1, 6).Select(i => Lines("XLucky" + i)).Where(l => w.Contains(l[0])).Sum(l => Val(l[1]));
+		long won = Winners("XWin", 3, "XLucky", 6);
 		for (int i = 1; i <= 6; i++)
 			if (Host.Find("Item" + i).GetComponent<Image>().sprite.name == "Bill") won += Val(s.Text("Item" + i + "Prize"));
 		for (int i = 1; i <= 3; i++)

@@ -362,7 +362,9 @@ public class Controls2_0 : MonoBehaviour {
 			amount = 0;
 		}
 
-		SaveLoad.SaveGame ();
+		if (isMultiplayer == false) {
+			SaveLoad.SaveGame ();
+		}
 
 		// Each step moves a tenth of the remainder: 1000 shows 100, then 90, 81... until under 10,
 		// when the display snaps to money.
