@@ -34,7 +34,7 @@ public class FirstGameTests
 		Assert.Equal(Controls2_0._Controls.CurrentTicket.GetComponent<JerryTicket>().earnings, shown);
 
 		s.Run("scratch");
-		Assert.Empty(Host.SceneObjects.Where(g => g.name.StartsWith("Cover") && g.activeInHierarchy && g.GetComponent<Collider>() != null));
+		Assert.DoesNotContain(Host.SceneObjects, g => g.name.StartsWith("Cover") && g.activeInHierarchy && g.GetComponent<Collider>() != null);
 		s.Run("click Claim");
 		s.Run("wait 3");
 		Assert.Equal((99 + shown).ToString("C0"), s.Text("MoneyText"));

@@ -221,4 +221,24 @@ public class MultiplayerTests
 		Assert.Equal(new[] { "[opponent] player left", "[ad] interstitial shown" }, Host.Printed.Take(2));
 		NoExceptions();
 	}
+	// ShopRoomManager tells a connected room what befell the player, and nobody once the room is left
+	[Fact]
+	public void TheShopTellsTheRoomOnlyWhileConnected()
+	{
+		var s = Round();
+		var room = Controls2_0._Controls.GetComponent<ShopRoomManager>();
+		room.SufferedTerribleFate(2);
+		Assert.Equal("Player went to jail", Sent);
+		room.ExclaimVictory(1500);
+		Assert.Equal("Player won $1,500", Sent);
+		s.Run("click OpenProfile");
+		s.Run("click ProfilePicture");
+		Assert.Contains("[opponent] player left", Host.Printed);
+		s.Run("wait 0.1");
+		Assert.Equal("PortraitTake", Host.SceneName);
+		int heard = StandInOpponent.Received.Count;
+		room.ExclaimVictory("Calculator");
+		Assert.Equal(heard, StandInOpponent.Received.Count);
+		NoExceptions();
+	}
 }
