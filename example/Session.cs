@@ -116,7 +116,21 @@ namespace Example
 				Walk(root.transform);
 				objects = under;
 			}
-			return Texts(objects).Select(p => Line(p.Key, p.Value)).ToList();
+			var lines = Texts(objects).Select(p => Line(p.Key, p.Value)).ToList();
+			if (name != "") lines.AddRange(Look(Host.Find(name)));
+			return lines;
+		}
+
+		// What a player sees of an object that shows no text: its picture, its flare, its camera's shape.
+		static IEnumerable<string> Look(GameObject go)
+		{
+			var r = go.GetComponent<Renderer>();
+			var tex = r?.material.mainTexture;
+			if (r != null) yield return go.name + ": picture " + (tex == null ? "none" : (string.IsNullOrEmpty(tex.name) ? "" : tex.name + " ") + tex.width + "x" + tex.height);
+			var flare = go.GetComponent<LensFlare>();
+			if (flare != null) yield return go.name + ": flare colour " + flare.color.r + "," + flare.color.g + "," + flare.color.b;
+			var cam = go.GetComponent<Camera>();
+			if (cam != null) yield return go.name + ": aspect " + cam.aspect.ToString("0.####");
 		}
 
 		static IEnumerable<string> Click(string name)
