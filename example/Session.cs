@@ -107,9 +107,10 @@ namespace Example
 		List<string> Show(string name)
 		{
 			var objects = Host.SceneObjects;
+			GameObject root = null;
 			if (name != "")
 			{
-				var root = Host.Find(name);
+				root = Host.Find(name);
 				if (root == null) return new List<string> { "error: no active object " + name };
 				var under = new List<GameObject>();
 				void Walk(Transform t) { under.Add(t.gameObject); for (int i = 0; i < t.childCount; i++) Walk(t.GetChild(i)); }
@@ -117,7 +118,7 @@ namespace Example
 				objects = under;
 			}
 			var lines = Texts(objects).Select(p => Line(p.Key, p.Value)).ToList();
-			if (name != "") lines.AddRange(Look(Host.Find(name)));
+			if (root != null) lines.AddRange(Look(root));
 			return lines;
 		}
 

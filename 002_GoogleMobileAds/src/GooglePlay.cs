@@ -56,9 +56,8 @@ public class GooglePlay : MonoBehaviour {
 
 	public void PostToLeaderboard(int score, string ID)
 	{
-		string folder = Path.Combine (Application.persistentDataPath, "Leaderboards");
-		string file = Path.Combine (folder, ID);
-		Directory.CreateDirectory (folder);
+		// MainMenu made the folder on the first run
+		string file = Path.Combine (Application.persistentDataPath, "Leaderboards", ID);
 		if (!File.Exists (file) || int.Parse (File.ReadAllText (file)) < score) {
 			File.WriteAllText (file, score.ToString ());
 		}

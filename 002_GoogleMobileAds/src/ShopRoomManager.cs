@@ -6,11 +6,8 @@ using GooglePlayGames;
 /// </summary>
 public class ShopRoomManager : MonoBehaviour {
 
-	public bool roomConnected;
-
-	void Update()
-	{
-		roomConnected = PlayGamesPlatform.Instance.RealTime.IsRoomConnected ();
+	public bool roomConnected {
+		get { return PlayGamesPlatform.Instance.RealTime.IsRoomConnected (); }
 	}
 
 	public void ExclaimVictory(string item)
@@ -34,7 +31,6 @@ public class ShopRoomManager : MonoBehaviour {
 	{
 		if (roomConnected) {
 			PlayGamesPlatform.Instance.RealTime.LeaveRoom ();
-			roomConnected = false;
 		}
 	}
 
