@@ -5,8 +5,8 @@ namespace Example
 {
 	public static partial class Scenes
 	{
-		// "Menu" (build index 0): new game per mode, continue, continue screen, coin shop, boards, settings,
-		// curio shelf, eyeball, camera aspect and portrait.
+		// "Menu" (build index 0): new game per mode, continue, continue screen, coin shop, boards, curio shelf,
+		// eyeball, camera aspect and portrait (the settings, M6, are in the store beside GameSettings).
 		public static void Menu()
 		{
 			Services();
@@ -66,25 +66,6 @@ namespace Example
 			}
 			Button("ReturnToMenu", bp, () => board.ReturnToMenu());
 			Button("OpenBoards", canvas, () => bp.gameObject.SetActive(true));
-
-			// M6 settings: dropdown options and toggles call the handlers as their onValueChanged does
-			var qp = Obj("Settings", canvas, active: false).transform;
-			var qs = Add<qualitySets>(qp.gameObject);
-			qs.QualDropdown = Add<Dropdown>(Obj("QualityDropdown", qp));
-			qs.FPSDropdown = Add<Dropdown>(Obj("FPSDropdown", qp));
-			qs.ScratchParticles = Add<Toggle>(Obj("ParticlesToggle", qp));
-			qs.FallingMoney = Add<Toggle>(Obj("FallingMoneyToggle", qp));
-			string[] quality = { "Low", "Medium", "High" }, fps = { "30", "45", "60" };
-			for (int k = 0; k < 3; k++)
-			{
-				int v = k;
-				Button("Quality" + quality[k], qs.QualDropdown.transform, () => { qs.QualDropdown.value = v; qs.onQualityDropdownChanged(); });
-				Button("Fps" + fps[k], qs.FPSDropdown.transform, () => { qs.FPSDropdown.value = v; qs.onFPSDropdownChanged(); });
-			}
-			Button("ToggleParticles", qs.ScratchParticles.transform, () => { qs.ScratchParticles.isOn = !qs.ScratchParticles.isOn; qs.OnScratchToggled(); });
-			Button("ToggleFallingMoney", qs.FallingMoney.transform, () => { qs.FallingMoney.isOn = !qs.FallingMoney.isOn; qs.OnFallingMoney(); });
-			Button("SaveSettings", qp, () => { qs.SaveQualitySettings(); qp.gameObject.SetActive(false); });
-			Button("OpenSettings", canvas, () => qp.gameObject.SetActive(true));
 
 			// M7 curio shelf: each curio shows once its PlayerPref exists
 			var shelf = Obj("CurioShelf").transform;

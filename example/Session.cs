@@ -118,8 +118,17 @@ namespace Example
 				objects = under;
 			}
 			var lines = Texts(objects).Select(p => Line(p.Key, p.Value)).ToList();
-			if (root != null) lines.AddRange(Look(root));
+			if (root != null) lines.AddRange(Look(root).Concat(objects.SelectMany(Setting)));
 			return lines;
+		}
+
+		// A dropdown's chosen option (0 first) and a toggle's tick, as the settings panel shows them.
+		static IEnumerable<string> Setting(GameObject go)
+		{
+			var d = go.GetComponent<Dropdown>();
+			if (d != null) yield return go.name + ": option " + d.value;
+			var t = go.GetComponent<Toggle>();
+			if (t != null) yield return go.name + ": " + (t.isOn ? "on" : "off");
 		}
 
 		// What a player sees of an object that shows no text: its picture, its flare, its camera's shape.

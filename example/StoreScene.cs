@@ -27,7 +27,7 @@ namespace Example
 		}
 
 		// The store's own objects: Controls (Loader first, then Controls2_0, Inventory, ShopRoomManager), energy,
-		// settings, the tagged objects and the camera, and the store's buttons and panels (S17 to S35).
+		// GameSettings and its panel (M6), the tagged objects and the camera, and the store's buttons and panels (S17 to S35).
 		public static StoreParts StoreCore(bool multiplayer)
 		{
 			Services();
@@ -125,6 +125,26 @@ namespace Example
 			Equip(g.Wares.transform, "WoodenSword", 100, e => e.BuySword(), e => e.DamageMod = 2);
 			Equip(g.Wares.transform, "OakStaff", 120, e => e.BuyStaff(), e => e.ManaMod = 2);
 			Equip(g.Wares.transform, "PotLid", 80, e => e.BuyShield(), e => e.DefenseMod = 2);
+
+			// M6 settings beside GameSettings, which reads the saved file in its Awake: dropdown options
+			// and toggles call the handlers as their onValueChanged does
+			var qp = Obj("SettingsPanel", canvas, active: false).transform;
+			var qs = Add<qualitySets>(qp.gameObject);
+			qs.QualDropdown = Add<Dropdown>(Obj("QualityDropdown", qp));
+			qs.FPSDropdown = Add<Dropdown>(Obj("FPSDropdown", qp));
+			qs.ScratchParticles = Add<Toggle>(Obj("ParticlesToggle", qp));
+			qs.FallingMoney = Add<Toggle>(Obj("FallingMoneyToggle", qp));
+			string[] quality = { "Low", "Medium", "High" }, fps = { "30", "45", "60" };
+			for (int k = 0; k < 3; k++)
+			{
+				int v = k;
+				Button("Quality" + quality[k], qs.QualDropdown.transform, () => { qs.QualDropdown.value = v; qs.onQualityDropdownChanged(); });
+				Button("Fps" + fps[k], qs.FPSDropdown.transform, () => { qs.FPSDropdown.value = v; qs.onFPSDropdownChanged(); });
+			}
+			Button("ToggleParticles", qs.ScratchParticles.transform, () => { qs.ScratchParticles.isOn = !qs.ScratchParticles.isOn; qs.OnScratchToggled(); });
+			Button("ToggleFallingMoney", qs.FallingMoney.transform, () => { qs.FallingMoney.isOn = !qs.FallingMoney.isOn; qs.OnFallingMoney(); });
+			Button("SaveSettings", qp, () => { qs.SaveQualitySettings(); qp.gameObject.SetActive(false); });
+			Button("OpenSettings", canvas, () => qp.gameObject.SetActive(true));
 
 			// Paul, the menu, the picture, autosave, Google Play views, Create(resource)
 			Button("Paul", canvas, () => c.OnClickPaul());

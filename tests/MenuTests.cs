@@ -142,26 +142,6 @@ public class MenuTests
 	}
 
 	[Fact]
-	public void SettingsLoadChangeAndSaveForTheStore()
-	{
-		string dir = NewDir();
-		var s = new Session(dir);
-		s.Run("click OpenSettings");
-		s.Run("wait 0.1");
-		var qs = Host.Find("Settings").GetComponent<qualitySets>();
-		Assert.Equal((2, 2, true, true), (qs.QualDropdown.value, qs.FPSDropdown.value, qs.ScratchParticles.isOn, qs.FallingMoney.isOn));
-		s.Run("click QualityLow");
-		s.Run("click Fps45");
-		Assert.Equal(45, Application.targetFrameRate);
-		s.Run("click ToggleParticles");
-		s.Run("click SaveSettings");
-		Assert.Equal(new[] { "0", "False", "True", "1" }, Lines(dir, "QualSettings"));
-		s.Run("click NewNormal");
-		Assert.False(GameSettings._GameSettings.ScratchingParticles);
-		Assert.True(GameSettings._GameSettings.FallingMoney);
-	}
-
-	[Fact]
 	public void CurioShelfShowsOnlyBoughtCurios()
 	{
 		string dir = NewDir();

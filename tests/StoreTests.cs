@@ -195,6 +195,34 @@ public class StoreTests : IDisposable
 	}
 
 	[Fact]
+	public void SettingsChangeTheLiveGameSettingsAndAreLoadedAgain()
+	{
+		var s = Continue();
+		s.Run("click OpenSettings");
+		s.Run("wait 0.1");
+		var qs = Host.Find("SettingsPanel").GetComponent<qualitySets>();
+		Assert.Equal((2, 2, true, true), (qs.QualDropdown.value, qs.FPSDropdown.value, qs.ScratchParticles.isOn, qs.FallingMoney.isOn));
+		s.Run("click QualityLow");
+		s.Run("click Fps45");
+		Assert.Equal(45, Application.targetFrameRate);
+		s.Run("click ToggleParticles");
+		Assert.False(GameSettings._GameSettings.ScratchingParticles);
+		s.Run("click ToggleFallingMoney");
+		Assert.False(GameSettings._GameSettings.FallingMoney);
+		s.Run("click ToggleFallingMoney");
+		s.Run("click SaveSettings");
+		Assert.Equal(new[] { "0", "False", "True", "1" }, File.ReadAllLines(F("QualSettings")));
+		// the store started again loads the saved choice, in GameSettings and in the panel
+		s.Run("click ReturnToMenu");
+		s.Run("click Continue");
+		s.Run("click OpenSettings");
+		s.Run("wait 0.1");
+		Assert.Equal((false, true), (GameSettings._GameSettings.ScratchingParticles, GameSettings._GameSettings.FallingMoney));
+		qs = Host.Find("SettingsPanel").GetComponent<qualitySets>();
+		Assert.Equal((0, 1, false, true), (qs.QualDropdown.value, qs.FPSDropdown.value, qs.ScratchParticles.isOn, qs.FallingMoney.isOn));
+	}
+
+	[Fact]
 	public void MuteTogglesTheMusic()
 	{
 		var s = Continue();

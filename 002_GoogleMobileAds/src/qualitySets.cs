@@ -41,11 +41,11 @@ public class qualitySets : MonoBehaviour {
     }
 
     public void OnScratchToggled() {
-        if (GameSettings._GameSettings != null) GameSettings._GameSettings.ScratchingParticles = ScratchParticles.isOn;
+        GameSettings._GameSettings.ScratchingParticles = ScratchParticles.isOn;
     }
 
     public void OnFallingMoney() {
-        if (GameSettings._GameSettings != null) GameSettings._GameSettings.FallingMoney = FallingMoney.isOn;
+        GameSettings._GameSettings.FallingMoney = FallingMoney.isOn;
     }
 
     public void LoadQualitySettings() {
