@@ -16,6 +16,4 @@ while ((line = Console.In.ReadLine()) != null)
 	if (line.Trim() == "quit" || Host.QuitRequested) break;
 }
 stdout.Flush();
-// EyeballColorChange's colour thread never ends: leave without waiting on it
-Environment.Exit(0);
 return 0;

@@ -159,8 +159,13 @@ public class MenuTests
 		var s = new Session(NewDir());
 		s.Run("wait 0.2");
 		var eye = Host.Find("Eyeball").GetComponent<EyeballColorChange>();
-		Assert.Equal(255f, Host.Find("Eyeball").GetComponent<LensFlare>().color.r);
-		Assert.True(eye.ColorChangeThread.IsAlive);
+		Assert.Equal(1f, Host.Find("Eyeball").GetComponent<LensFlare>().color.r);	// 255 of 255
+		var thread = eye.ColorChangeThread;
+		Assert.True(thread.IsAlive);
+		// the colour thread ends with the menu
+		s.Run("click NewNormal");
+		s.Run("wait 0.1");
+		Assert.True(thread.Join(1000));
 	}
 
 	[Fact]

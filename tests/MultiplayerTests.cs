@@ -90,6 +90,7 @@ public class MultiplayerTests
 		Assert.Equal("Player wasn't scratching a ticket", s.Text("GiftText"));
 		s.Run("wait 2");
 		Assert.Equal(52500, Money);
+		Assert.False(File.Exists(Path.Combine(Application.persistentDataPath, "SaveFile.dat")));	// the round is not saved
 		Assert.Equal(2500, Controls2_0._Controls.TaxableIncome);
 
 		// a torch burns the ticket in 0.5 s steps, two flame retardants make them 0.7 s
@@ -161,6 +162,11 @@ public class MultiplayerTests
 	public void PurchasesWithEnoughAndTooLittleMoney()
 	{
 		var s = Round();
+		Controls2_0._Controls.money = 12000;
+		s.Run("click Shield");
+		Assert.Equal("You can't afford that", s.Text("SpecialText"));
+		Assert.Equal(12000, Money);
+		Controls2_0._Controls.money = 50000;
 		s.Run("click SendFist");
 		Assert.Equal("F", Sent);
 		Assert.Equal("You knocked their lights out!", s.Text("GiftText"));

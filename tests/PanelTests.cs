@@ -224,21 +224,25 @@ public class PanelTests : IDisposable
 	[Fact]
 	public void SewersOpenWithTheKeyAndSellForYellowMoney()
 	{
+		// a gain waiting from combat joins the saved balance on the first visit
+		File.WriteAllText(Path.Combine(dir, "Sewers"), "1");
+		PlayerPrefs.SetInt("CurrencyGain", 1);
 		Run("click OpenSewers", "click SewerDoor");
+		Assert.Equal("$2", T("YellowMoney"));
 		Assert.Equal("It's locked", T("EntranceText"));
 		Assert.Null(Host.Find("MoneyText"));
 		Inventory._Inventory.InventoryOnHand.Add("Sewer Key");
 		Run("click SewerDoor", "wait 3.9");
 		Assert.Null(Host.Find("Lobby"));
-		Run("wait 0.2", "click BuyPotion3");
+		Run("wait 0.2", "click BuyPotion6");
 		Assert.Equal("Sorry dude, no can do", T("ConsumableQuantity"));
 		PlayerPrefs.SetInt("CurrencyGain", 7);
 		for (int i = 0; i < 2; i++) Run("click LeaveSewers", "click OpenSewers");
-		Assert.Equal("$7", T("YellowMoney"));
+		Assert.Equal("$9", T("YellowMoney"));
 		Run("click BuyPotion3");
-		Assert.Equal("$5", T("YellowMoney"));
+		Assert.Equal("$7", T("YellowMoney"));
 		Assert.Equal("You own 1", T("ConsumableQuantity"));
-		Assert.Equal("5", F("Sewers"));
+		Assert.Equal("7", F("Sewers"));
 		Assert.Equal("1", File.ReadAllLines(Path.Combine(dir, "Consumables"))[3]);
 	}
 
@@ -308,6 +312,12 @@ public class PanelTests : IDisposable
 		Scratch(-1.5f);
 		Run("click Enemy0");
 		Assert.Equal("You dealt 22.5 damage to Alligator", T("PlayerStatus")); // the bonus halves
+		// a cooldown potion at the countdown's last tenth: it steps past zero and still deals a new sword
+		var counter = typeof(CombatManager).GetField("SwordCooldownCounter", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
+		while ((float)counter.GetValue(cm) > 0.15f) Run("wait 0.02");
+		Inventory._Inventory.Consumables[6] = "1";
+		Run("click Bag", "click Potion6", "click Bag", "wait 0.3");
+		Assert.Equal("10", T("SwordValue"));
 	}
 
 	[Fact]

@@ -257,5 +257,11 @@ public class SceneTests : IDisposable
 		Assert.Equal("No screenshots yet", s.Text("EmptyText"));
 		s.Run("wait 3.1");
 		Assert.Equal("Menu", Host.SceneName);
+		// the same when the folder itself is gone
+		Directory.Delete(F("Screenshots"));
+		Go("click Screenshots", "wait 0.1");
+		Assert.Equal("No screenshots yet", s.Text("EmptyText"));
+		s.Run("wait 3.1");
+		Assert.Equal("Menu", Host.SceneName);
 	}
 }

@@ -48,6 +48,10 @@ public class StoreTests : IDisposable
 		s = Continue("250,80,30,50,0,Hardcore,0,0,0,18,1,0");
 		Assert.Equal(4, File.ReadAllLines(F("FBStats")).Length);
 		Assert.Equal("10", File.ReadAllLines(F("FBStats"))[1]);
+		// an unreadable beads line: no beads, and the mode's scratch rate still added once
+		float rate = Controls2_0._Controls.ScratchRate;
+		s = Continue("250,80,30,50,0,Hardcore,x,0,0,18,1,0");
+		Assert.Equal((0, rate), (Controls2_0._Controls.Beads, Controls2_0._Controls.ScratchRate));
 	}
 
 	[Theory]

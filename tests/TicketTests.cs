@@ -61,19 +61,45 @@ public class TicketTests : IDisposable
 	{
 		s.Run("click BuyJerry");
 		Assert.Equal("$99", s.Text("MoneyText"));
-		Assert.NotNull(Host.Find("JerryTicket(Clone)"));
+		var picture = Host.Find("JerryTicket(Clone)").GetComponent<JerryTicket>().tex;
 		s.Run("click Trash");
+		Assert.True(picture == null);	// the ticket's screen copy goes with it
 		s.Run("click BuyQuick600");
 		Assert.Equal("$79", s.Text("MoneyText"));
 		Assert.NotNull(Host.Find("Quick600Ticket(Clone)"));
 		Assert.Equal("79", File.ReadAllLines(Path.Combine(dir, "SaveFile.dat"))[0]);
 		s.Run("click Trash");
 		s.Run("wait 2");
-		for (int i = 0; i < 2; i++) { s.Run("click BuyExtreme"); s.Run("click Trash"); s.Run("wait 2"); }
+		for (int i = 0; i < 2; i++)
+		{
+			s.Run("click BuyExtreme");
+			picture = Host.Find("ExtremeTicket(Clone)").GetComponent<ExtremeTicket>().tex;
+			s.Run("click Trash");
+			s.Run("wait 2");
+			Assert.True(picture == null);
+		}
 		s.Run("click BuyExtreme");
 		Assert.Equal("$19", s.Text("MoneyText"));
 		Assert.Null(Host.Find("ExtremeTicket(Clone)"));
 		Assert.Contains("[sound] CantAfford", Host.Printed);
+	}
+
+	[Fact]
+	public void TheLastPrizeAndTheLastLuckySlotCanBeDrawn()
+	{
+		var j = Prefab<JerryTicket>(0);
+		j.Prizes = new[] { 1, 7 };
+		j.Chances = new double[] { 0, 100 };
+		s.Run("click BuyJerry");
+		long won = Winners("Win", 3, "Lucky", 8);
+		Assert.True(won > 0 && won % 7 == 0);
+		Assert.Equal(won, Pay());
+		// as many sure wins as lucky slots fill every slot
+		j.Prizes = new[] { 7 };
+		j.Chances = new double[] { 100 };
+		j.numprizes = 8;
+		s.Run("click BuyJerry");
+		Assert.Equal(56, Winners("Win", 3, "Lucky", 8));
 	}
 
 	[Fact]
@@ -235,7 +261,7 @@ public class TicketTests : IDisposable
 		Assert.Equal(new[] { "$100", "$50", "$0" }, new[] { s.Text("Quick100"), s.Text("Quick50"), s.Text("Quick20") });
 		Assert.Equal(slots.Sum(l => 3 * Val(l[1])) + 150, Pay());
 		var q = Prefab<Quick600>(4);
-		q.Prizes = new[] { 20, 40 };
+		q.Prizes = new[] { 20, 20 };
 		q.RandMultipchances = new[] { 0f, 0f };
 		s.Run("click BuyQuick600");
 		Assert.Equal("$20", s.Text("Quick20"));
@@ -316,18 +342,22 @@ public class TicketTests : IDisposable
 			foreach (int c in cards) type.GetMethod("AddCardToHand").Invoke(h, new object[] { c });
 			return h;
 		}
-		// a card is suit * 13 + value, value 0 the ace: 2C 3C 9C JS KD, then 3C 4C 5C JS KD, then 2C 2D KC KD 9H
-		object clubs = Hand(1, 2, 8, 49, 25), run = Hand(2, 3, 4, 49, 25), pairs = Hand(1, 14, 12, 25, 34);
+		// a card is suit * 13 + value, value 0 the ace: 2C 3C 9C JS KD, then 3C 4C 5C JS KD, then 2C 2D KC KD 9H,
+		// then 10C JC QC 2H 2S
+		object clubs = Hand(1, 2, 8, 49, 25), run = Hand(2, 3, 4, 49, 25), pairs = Hand(1, 14, 12, 25, 34), royal = Hand(9, 10, 11, 27, 40);
 		int Value(object community, params int[] hole) => (int)type.GetMethod("CalculateHandValue").Invoke(Hand(hole), new[] { community });
-		Assert.Equal(new[] { 12, 25, 38, 51, 64, 77, 90, 103, 110 }, new[] {
+		Assert.Equal(new[] { 12, 25, 38, 51, 64, 56, 73, 90, 103, 92, 110, 117 }, new[] {
 			Value(clubs, 17, 32),	// high card K
 			Value(clubs, 51, 17),	// pair of kings
 			Value(clubs, 51, 34),	// two pair, kings high
 			Value(clubs, 51, 38),	// three kings
 			Value(clubs, 22, 37),	// straight 9 to K
-			Value(clubs, 4, 6),		// flush
+			Value(run, 13, 14),		// straight ace to 5
+			Value(clubs, 4, 6),		// flush 9 high, the off-suit king aside
 			Value(pairs, 51, 30),	// full house, kings over twos
 			Value(pairs, 38, 51),	// four kings
-			Value(run, 5, 6) });	// straight flush 3 to 7
+			Value(pairs, 27, 40),	// four twos
+			Value(run, 5, 6),		// straight flush 3 to 7
+			Value(royal, 12, 0) });	// royal flush
 	}
 }

@@ -19,8 +19,9 @@ public class EyeballColorChange : MonoBehaviour
     public virtual void Start()
     {
         // The levels change on a separate thread, while UpdateEye copies them to the flare every
-        // 0.1 s.
+        // 0.1 s. The thread runs until the eye is destroyed and never keeps the app alive.
         this.ColorChangeThread = new Thread(new ThreadStart(this.ColorChange));
+        this.ColorChangeThread.IsBackground = true;
         this.ColorChangeThread.Start();
         this.InvokeRepeating("UpdateEye", (float) 0, 0.1f);
     }
@@ -30,7 +31,7 @@ public class EyeballColorChange : MonoBehaviour
         // Six phases run in order: green up, red down, blue up, green down, red up, blue down.
         // Each phase takes about 255 steps of 100 ms, roughly 25.5 s, so a full cycle takes about
         // 153 s.
-        while (true)
+        while (this.ColorChangeThread != null)
         {
             if (this.state == 0)
             {
@@ -87,7 +88,12 @@ public class EyeballColorChange : MonoBehaviour
     public virtual void UpdateEye()
     {
         // This needs flare to be set first; Main assigns it.
-        this.flare.color = new Color((float) this.RedLevel, (float) this.GreenLevel, (float) this.BlueLevel);
+        this.flare.color = new Color(this.RedLevel / 255f, this.GreenLevel / 255f, this.BlueLevel / 255f);
+    }
+
+    public virtual void OnDestroy()
+    {
+        this.ColorChangeThread = null;
     }
 
     public virtual void Main()

@@ -302,8 +302,8 @@ public class CombatManager : MonoBehaviour
     }
 
     /// <summary>
-    /// Each tick shows the counter and then subtracts 0.1. Rounding to one decimal keeps float
-    /// drift from stepping past the exact zero check; from 5 it reaches 0 after 50 ticks.
+    /// Each tick shows the counter and then subtracts 0.1, rounded to one decimal; from 5 it
+    /// reaches 0 after 50 ticks. A halved counter can step past zero, so the end is at zero or below.
     /// </summary>
     void SwordCooldown()
     {
@@ -314,7 +314,7 @@ public class CombatManager : MonoBehaviour
 
         SwordCooldownCounter = (float)(System.Math.Round(SwordCooldownCounter, 1));
 
-        if (SwordCooldownCounter == 0f)
+        if (SwordCooldownCounter <= 0f)
         {
             SelectSword();
             CancelInvoke("SwordCooldown");
@@ -356,7 +356,7 @@ public class CombatManager : MonoBehaviour
 
         StaffCooldownCounter = (float)(System.Math.Round(StaffCooldownCounter, 1));
 
-        if (StaffCooldownCounter == 0f)
+        if (StaffCooldownCounter <= 0f)
         {
             SelectStaff();
             CancelInvoke("StaffCooldown");
@@ -383,7 +383,7 @@ public class CombatManager : MonoBehaviour
 
         ShieldCooldownCounter = (float)(System.Math.Round(ShieldCooldownCounter, 1));
 
-        if (ShieldCooldownCounter == 0f)
+        if (ShieldCooldownCounter <= 0f)
         {
             SelectShield();
             CancelInvoke("ShieldCooldown");
@@ -564,8 +564,8 @@ public class CombatManager : MonoBehaviour
                 ShieldCooldownCounter = ShieldCooldownCounter / 2;
                 StaffCooldownCounter = StaffCooldownCounter / 2;
 
-                // Counters here are halved without rounding, but the tick function rounds to one
-                // decimal each time, so zero is still reached.
+                // Counters here are halved without rounding; a tick that steps past zero still ends
+                // the countdown.
                 SwordCooldownCounterInit = SwordCooldownCounterInit / 2;
                 ShieldCooldownCounterInit = ShieldCooldownCounterInit / 2;
                 StaffCooldownCounterInit = StaffCooldownCounterInit / 2;

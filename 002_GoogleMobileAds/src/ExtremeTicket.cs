@@ -257,6 +257,11 @@ public class ExtremeTicket : MonoBehaviour
 		tex.Apply ();
 	}
 
+	void OnDestroy ()
+	{
+		Destroy (tex);
+	}
+
 	void Update()
 	{
 		// A tilt beyond 0.15 of the baseline slides Body, but only while it is inside UpperLimit

@@ -70,10 +70,9 @@ public class MatchThree : MonoBehaviour
 			AlternateColorActive = Color.red;
 		}
 
-		// Int Random.Range excludes its maximum, so the last entry in Prizes is never drawn as the
-		// winner here.
+		// Int Random.Range excludes its maximum, so every entry in Prizes can be drawn here.
 		double Score = Random.Range(0.00f, 100.01f);
-		int RandPos = Random.Range (0, Prizes.Length - 1);
+		int RandPos = Random.Range (0, Prizes.Length);
 		if(Score < Chances[RandPos] * Luck)
 		{
 			WinningPrizes [WinningInd] = Prizes [RandPos];
@@ -153,6 +152,11 @@ public class MatchThree : MonoBehaviour
 
 		return null;
 	}
+
+    void OnDestroy()
+    {
+        Destroy(tex);
+    }
 
     void Update()
     {

@@ -280,6 +280,10 @@ public class Poker : MonoBehaviour {
 
     }
 
+    void OnDestroy()
+    {
+        Destroy(tex);
+    }
 
     void Update () {
 
@@ -562,21 +566,21 @@ public class Poker : MonoBehaviour {
             {
 
                 // Five consecutive numbers in the sorted list lie within one suit block, so this
-                // finds a straight flush; the top card must have value above 5.
-                if (AllCards[i] % 13 > 5 && AllCards[i] - 1 == AllCards[i - 1] && AllCards[i] - 2 == AllCards[i - 2] && AllCards[i] - 3 == AllCards[i - 3] && AllCards[i] - 4 == AllCards[i - 4])
+                // finds a straight flush; the top card must be a six or higher, or a moved ace.
+                if ((AllCards[i] % 13 >= 5 || AllCards[i] % 13 == 0) && AllCards[i] - 1 == AllCards[i - 1] && AllCards[i] - 2 == AllCards[i - 2] && AllCards[i] - 3 == AllCards[i - 3] && AllCards[i] - 4 == AllCards[i - 4])
                 {
 
-                    TotalHandValue = HandtypeValues.StraightFlush + returnCardValueFromIndex(AllCards[i]);
-                    return HandtypeValues.StraightFlush + returnCardValueFromIndex(AllCards[i]);
+                    TotalHandValue = HandtypeValues.StraightFlush + returnCardValue(AllCards[i]);
+                    return HandtypeValues.StraightFlush + returnCardValue(AllCards[i]);
                    
                 }
 
 
             }
 
-            // Index 13 stands for the ace (13 % 13 == 0), so counts are scanned from ace down; 1
-            // (the deuce) is never reached here.
-            for (int i = 13; i > 1; i--)
+            // Index 13 stands for the ace (13 % 13 == 0), so counts are scanned from ace down to 1
+            // (the deuce).
+            for (int i = 13; i > 0; i--)
             {
                 if (ValueCount[i % 13] == 4)
                 {
@@ -624,11 +628,11 @@ public class Poker : MonoBehaviour {
                     flush = true;
                     int temp2 = 0;
 
-                    // The flush is scored by the highest value among all seven cards, not only the
-                    // flush suit.
+                    // The flush is scored by the highest card of the flush suit; its ace was moved
+                    // to i * 13 + 13.
                     for (int j = 13; j > 1; j--)
                     {
-                        if (ValueCount[j % 13] > 0)
+                        if (AllCards.Contains(i * 13 + j))
                         {
                             temp2 = j;
                             break;
@@ -640,8 +644,8 @@ public class Poker : MonoBehaviour {
 
             }
 
-            //straith
-            for (int i = 13; i > 4; i--)
+            //straith; at i = 4 (the five) index 0 is the ace, which counts low
+            for (int i = 13; i > 3; i--)
             {
                 
                 if (ValueCount[i % 13] > 0)

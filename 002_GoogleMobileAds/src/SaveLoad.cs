@@ -70,14 +70,14 @@ public class SaveLoad : MonoBehaviour
 
         Debug.Log(stats[4]);
 
-        Controls2_0._Controls.Karma = (int.Parse(stats[3].Trim()));
-
-        Controls2_0._Controls.Fame = long.Parse(stats[4].Trim());
-
         try
         {                                                           
+            Controls2_0._Controls.Karma = (int.Parse(stats[3].Trim()));
+
+            Controls2_0._Controls.Fame = long.Parse(stats[4].Trim());
+
             Controls2_0._Controls.Karma = int.Parse(stats[3].Trim());
-            Controls2_0._Controls.Fame=int.Parse(stats[4].Trim());
+            Controls2_0._Controls.Fame=long.Parse(stats[4].Trim());
         }
         catch
         {
@@ -89,13 +89,13 @@ public class SaveLoad : MonoBehaviour
 
         try
         {
-            // Mode is set in both branches so the difficulty bonus is applied even when Beads
+            // Mode is set in both branches so the difficulty bonus is applied once even when Beads
             // fails to parse.
+            Controls2_0._Controls.Beads = int.Parse(stats[6]);
+
             Controls2_0._Controls.mode = stats[5];
 
             Controls2_0._Controls.ScratchRate += getScratchRate(Controls2_0._Controls.mode);
-
-            Controls2_0._Controls.Beads = int.Parse(stats[6]);
         }
         catch
         {

@@ -20,7 +20,8 @@ public class Screenshots : MonoBehaviour
 
     private IEnumerator Start()
     {
-        // Directory.GetFiles throws if the Screenshots folder does not exist.
+        // The folder is made first, since Directory.GetFiles throws if it does not exist.
+        Directory.CreateDirectory(Path.Combine(Application.persistentDataPath, "Screenshots"));
         files = Directory.GetFiles(Path.Combine(Application.persistentDataPath, "Screenshots"));
         if (files.Length == 0)
         {
@@ -51,6 +52,7 @@ public class Screenshots : MonoBehaviour
                 // file (i = 7) lands in column 1, row 1.
                 pic.transform.position = new Vector3(width + 1.1f * x, height - 1.1f * y, 0);
                 pic.GetComponent<Renderer>().material.mainTexture = www.texture;
+                www.Dispose();
                 pic.SetActive(true);
 
                 x++;

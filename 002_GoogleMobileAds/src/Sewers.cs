@@ -19,7 +19,7 @@ public class Sewers : MonoBehaviour {
 	public int CurrentMaze;
 	public Text ConsumableQuantity;
 
-	void Start () {
+	void Awake () {
 		HasKey = Inventory._Inventory.InventoryOnHand.Contains (Key);
 		Controls2_0._Controls.MoneyText.gameObject.SetActive (false);
 		// Only the first line of the "Sewers" file is read; with no file the balance starts at

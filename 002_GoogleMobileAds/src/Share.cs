@@ -26,6 +26,7 @@ public class Share : MonoBehaviour {
         screenTexture.ReadPixels(new Rect(0, 0, Screen.width, Screen.height), 0, 0);
         screenTexture.Apply();
         byte[] dataToSave = screenTexture.EncodeToPNG();
+        Destroy(screenTexture);
         string savePath = Path.Combine(Application.persistentDataPath, "Screenshots");
         // The next file name is taken from the number of files in the folder, e.g. 3 existing
         // files give "Screenshot3.png". Deleting a file can make a later name collide with one
@@ -61,6 +62,7 @@ public class Share : MonoBehaviour {
 		screenTexture.ReadPixels(new Rect(0, 0, Screen.width, Screen.height), 0, 0);
 		screenTexture.Apply();
 		byte[] dataToSave = screenTexture.EncodeToPNG();
+		Destroy(screenTexture);
 		string savePath = Path.Combine(Application.persistentDataPath, "Screenshots");
 		int ScreenshotCount = Directory.GetFiles(savePath).Length;
 		string destination = Path.Combine(savePath, "Screenshot" + ScreenshotCount + ".png");

@@ -122,7 +122,7 @@ public class Shrines : MonoBehaviour {
             IncrementAchievement("ACHIEVEMENT_ID_2");
             if (Random.Range (0f, 101f) < (20f + 2f*Beads)) {
 				// Cube root of the scaled offering, e.g. 125 with 0 beads gives 5.
-				double EnergyGain = System.Math.Floor(System.Math.Pow ((EnergyGainage * (Beads + 1)), 1.0/3.0 ));
+				double EnergyGain = System.Math.Floor(System.Math.Cbrt (EnergyGainage * (Beads + 1)));
 				Status.text = "Offering accepted! Energy loss rate increased by " + EnergyGain;
 				EnergyLevels._EnergyLevels.WearinessTempMod += (float)EnergyGain;
 				if (EnergyLevels._EnergyLevels.WearinessTempMod > EnergyMaxBonus) {
@@ -279,7 +279,7 @@ public class Shrines : MonoBehaviour {
 			Controls2_0._Controls.DisplayMoney = Controls2_0._Controls.money;
 			Controls2_0._Controls.UpdateMoney(0);
 			if (Random.Range (0f, 101f) < (20f + 2f*Beads)) {
-				double EnergyGain = System.Math.Floor(System.Math.Pow ((EnergyGainage * (Beads + 1)), 1.0/3.0 ));
+				double EnergyGain = System.Math.Floor(System.Math.Cbrt (EnergyGainage * (Beads + 1)));
 				Status.text = "Offering accepted! Energy loss rate increased by " + EnergyGain;
 				EnergyLevels._EnergyLevels.WearinessTempMod += (float)EnergyGain;
 				// Energy also rises by the integer square root of the offering, e.g. 100 gives 10.

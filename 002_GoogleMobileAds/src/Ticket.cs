@@ -105,7 +105,7 @@ public class Ticket : MonoBehaviour {
 				break;
 			}
 			// pick a prize 
-			int i = UnityEngine.Random.Range (0, Prizes.Length - 1);
+			int i = UnityEngine.Random.Range (0, Prizes.Length);
 			int prize = Prizes [i];
 
 
@@ -126,7 +126,7 @@ public class Ticket : MonoBehaviour {
                 // Pick a random lucky number, but don't overwrite previously chosen lucky numbers
                 int RandomLuckyNum;
                 do {
-                    RandomLuckyNum = Random.Range(0, LuckyNumbers.childCount - 1);
+                    RandomLuckyNum = Random.Range(0, LuckyNumbers.childCount);
                 } while (used_indexes.Contains(RandomLuckyNum));
                 // Recording the slot stops one lucky slot from being paid twice.
                 used_indexes.Add(RandomLuckyNum);
@@ -161,6 +161,9 @@ public class Ticket : MonoBehaviour {
 
 		// There is no yield, so the whole body runs when Initialize is called.
 		return null;
+	}
+	void OnDestroy () {
+		Destroy (tex);
 	}
 	// Update is called once per frame
 	void Update () {

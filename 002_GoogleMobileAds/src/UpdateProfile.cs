@@ -28,7 +28,7 @@ public class UpdateProfile : MonoBehaviour {
 	}
 	void UpdateProfileText () {
 
-		LuckText.text = Controls2_0._Controls.Luck.ToString ("##,###");
+		LuckText.text = Controls2_0._Controls.Luck.ToString ("#,##0.##");
 		MoneyText.text = Controls2_0._Controls.money.ToString ("C0");
 		ScratchText.text = Controls2_0._Controls.ScratchRate.ToString ("N");
 		// Both figures add WearinessTempMod and are then floored, so 42.7 plus 3 shows 45.

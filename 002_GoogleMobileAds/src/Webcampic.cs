@@ -77,10 +77,10 @@ public class Webcampic : MonoBehaviour
             RaycastHit hit = new RaycastHit();
             if (Physics.Raycast(ray, out hit))
             {
-                i++;
                 Debug.Log(hit.collider.name);
-                if (hit.collider.name == "Switch")
+                if (hit.collider.name == "Switch" && devices.Length > 0)
                 {
+                    i++;
                     a.Stop();
                     // The texture is stopped before deviceName changes because the device cannot
                     // be switched while it is playing. The modulo wraps i over the camera list:

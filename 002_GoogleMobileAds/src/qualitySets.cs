@@ -58,6 +58,7 @@ public class qualitySets : MonoBehaviour {
             ScratchParticles.isOn = bool.Parse(qualSettings[1]);
             FallingMoney.isOn = bool.Parse(qualSettings[2]);
             FPSDropdown.value = int.Parse(qualSettings[3]);
+            onFPSDropdownChanged();
         }
     }
 

@@ -257,5 +257,6 @@ namespace UnityEngine
 		{
 			get { Texture2D t = new Texture2D(2, 2); if (bytes != null) t.LoadImage(bytes); return t; }
 		}
+		public void Dispose() { }
 	}
 }
