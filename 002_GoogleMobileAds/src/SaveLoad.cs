@@ -72,10 +72,6 @@ public class SaveLoad : MonoBehaviour
 
         try
         {                                                           
-            Controls2_0._Controls.Karma = (int.Parse(stats[3].Trim()));
-
-            Controls2_0._Controls.Fame = long.Parse(stats[4].Trim());
-
             Controls2_0._Controls.Karma = int.Parse(stats[3].Trim());
             Controls2_0._Controls.Fame=long.Parse(stats[4].Trim());
         }
