@@ -17,7 +17,7 @@ namespace UnityEngine
 		public static Vector3 Acceleration;
 		public static bool QuitRequested;
 		public static List<string> Printed = new List<string>();
-		/// <summary>The Resources folder; found by searching upward for 002_GoogleMobileAds/Resources when null.</summary>
+		/// <summary>The Resources folder; found by searching upward for a Resources folder when null.</summary>
 		public static string ResourcesFolder;
 
 		/// <summary>Destroys every object and clears all engine state except the scene builders.</summary>
@@ -129,7 +129,7 @@ namespace UnityEngine
 			foreach (string start in new[] { AppContext.BaseDirectory, Directory.GetCurrentDirectory() })
 				for (DirectoryInfo d = new DirectoryInfo(start); d != null; d = d.Parent)
 				{
-					string p = Path.Combine(d.FullName, "002_GoogleMobileAds", "Resources");
+					string p = Path.Combine(d.FullName, "Resources");
 					if (Directory.Exists(p)) return ResourcesFolder = p;
 				}
 			return null;
