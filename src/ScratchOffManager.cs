@@ -7,7 +7,7 @@ using GooglePlayGames.BasicApi.Multiplayer;
 using System.Text;
 using System;
 using System.Collections.Generic;
-using Fyber;
+using FyberPlugin;
 using UnityEngine.EventSystems;
 
 public class ScratchOffManager : MonoBehaviour, RealTimeMultiplayerListener
