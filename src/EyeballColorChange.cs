@@ -23,7 +23,7 @@ public class EyeballColorChange : MonoBehaviour
         this.ColorChangeThread = new Thread(new ThreadStart(this.ColorChange));
         this.ColorChangeThread.IsBackground = true;
         this.ColorChangeThread.Start();
-        this.InvokeRepeating("UpdateEye", (float) 0, 0.1f);
+        this.InvokeRepeating("UpdateEye", 0f, 0.1f);
     }
 
     public virtual void ColorChange()
@@ -98,7 +98,7 @@ public class EyeballColorChange : MonoBehaviour
 
     public virtual void Main()
     {
-        this.flare = (LensFlare) this.GetComponent(typeof(LensFlare));
+        this.flare = this.GetComponent<LensFlare>();
         // Red starts full, and green and blue start at 0, so phase 0 moves from red toward yellow.
         this.RedLevel = 255;
     }

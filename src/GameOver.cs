@@ -15,16 +15,16 @@ public class GameOver : MonoBehaviour
 
     public virtual void OnGUI()
     {
-        GUI.skin.button.fontSize = (int) (0.05f * (float) Screen.height);
+        GUI.skin.button.fontSize = (int) (0.05f * Screen.height);
         if (this.show)
         {
             // Left edge is width/2 minus width/3 and width is width/1.5, so the button is centred:
             // at 1080 wide, x = 180 and width = 720.
-            if (GUI.Button(new Rect((float) (Screen.width / 2 - Screen.width / 3), (float) (Screen.height / 8), (float) Screen.width / 1.5f, (float) (Screen.height / 5)), "Menu"))
+            if (GUI.Button(new Rect(Screen.width / 2 - Screen.width / 3, Screen.height / 8, Screen.width / 1.5f, Screen.height / 5), "Menu"))
             {
                 SceneManager.LoadScene("Menu");
             }
-            if (GUI.Button(new Rect((float) (Screen.width / 2 - Screen.width / 3), (float) (Screen.height - Screen.height / 5), (float) Screen.width / 1.5f, (float) (Screen.height / 5)), "Quit"))
+            if (GUI.Button(new Rect(Screen.width / 2 - Screen.width / 3, Screen.height - Screen.height / 5, Screen.width / 1.5f, Screen.height / 5), "Quit"))
             {
                 Application.Quit();
             }
@@ -44,7 +44,7 @@ public class GameOver : MonoBehaviour
         File.Delete(Path.Combine(Application.persistentDataPath, "SaveFile.dat"));
         PlayerPrefs.DeleteAll();
         // Buttons stay hidden for three seconds after this starts.
-        yield return new WaitForSeconds((float) 3);
+        yield return new WaitForSeconds(3f);
         this.show = true;
     }
 }

@@ -14,8 +14,8 @@ public class WheelRotate : MonoBehaviour
         v.x = -10;
         // Vector3 is a struct, so the changed copy must be assigned back.
         GetComponent<Rigidbody>().velocity = v;
-        Vector3 v5 = GetComponent<Rigidbody>().angularVelocity;
-        v5.z = 10;
-        GetComponent<Rigidbody>().angularVelocity = v5;
+        Vector3 spin = GetComponent<Rigidbody>().angularVelocity;
+        spin.z = 10;
+        GetComponent<Rigidbody>().angularVelocity = spin;
     }
 }

@@ -70,7 +70,6 @@ namespace UnityEngine
 		}
 
 		public T GetComponent<T>() { foreach (Component c in components) if (c is T t) return t; return default; }
-		public Component GetComponent(Type type) => components.FirstOrDefault(type.IsInstanceOfType);
 
 		/// <summary>Self first, then the children, depth first; inactive objects are skipped.</summary>
 		public T GetComponentInChildren<T>()
@@ -104,7 +103,6 @@ namespace UnityEngine
 		public Transform transform => go?.transform;
 		public override string name { get => go is null ? base.name : go.name; set { if (go is null) base.name = value; else go.name = value; } }
 		public T GetComponent<T>() => go.GetComponent<T>();
-		public Component GetComponent(Type type) => go.GetComponent(type);
 		public T GetComponentInChildren<T>() => go.GetComponentInChildren<T>();
 	}
 
