@@ -11,7 +11,7 @@ public class AttachToCanvas : MonoBehaviour {
 
 	public void CreateInterface(int i)
 	{
-		InterfaceHandle = (GameObject) Instantiate (Interfaces [i]);
+		InterfaceHandle = Instantiate (Interfaces [i]);
 		InterfaceHandle.transform.SetParent (GameObject.FindGameObjectWithTag ("Canvas").transform, false);
 	}
 }

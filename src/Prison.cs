@@ -86,8 +86,7 @@ public class Prison : MonoBehaviour
         money = (long)(money * .75);
 
         //clear inventory
-        string p = Path.Combine(Application.persistentDataPath, "Inventory");
-        File.WriteAllText(p, string.Empty);
+        File.WriteAllText(Path.Combine(Application.persistentDataPath, "Inventory"), string.Empty);
 
         stats[0] = money.ToString();
         stats[7] = "0";

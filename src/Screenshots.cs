@@ -37,8 +37,8 @@ public class Screenshots : MonoBehaviour
             int x = 0;
             int y = 0;
 
-            float width = Screenshot.transform.position.x;
-            float height = Screenshot.transform.position.y;
+            float startX = Screenshot.transform.position.x;
+            float startY = Screenshot.transform.position.y;
 
 
             for (int i = 0; i < files.Length; i++)
@@ -50,7 +50,7 @@ public class Screenshots : MonoBehaviour
                 pic.transform.parent = SsParent;
                 // Six columns 1.1 units apart, starting at the template's position: the eighth
                 // file (i = 7) lands in column 1, row 1.
-                pic.transform.position = new Vector3(width + 1.1f * x, height - 1.1f * y, 0);
+                pic.transform.position = new Vector3(startX + 1.1f * x, startY - 1.1f * y, 0);
                 pic.GetComponent<Renderer>().material.mainTexture = www.texture;
                 www.Dispose();
                 pic.SetActive(true);

@@ -75,10 +75,10 @@ public class Sewers : MonoBehaviour {
 		if (YellowMoney >= CharmCost) {
 			YellowMoney -= CharmCost;
 			UpdateYellowMoneyText ();
-			int num = int.Parse (Split [0]);
-			int Consumable = int.Parse (Inventory._Inventory.Consumables [num]);
+			int ConsumableIndex = int.Parse (Split [0]);
+			int Consumable = int.Parse (Inventory._Inventory.Consumables [ConsumableIndex]);
 			Consumable++;
-			Inventory._Inventory.Consumables[num] = Consumable.ToString ();
+			Inventory._Inventory.Consumables[ConsumableIndex] = Consumable.ToString ();
 			ConsumableQuantity.text = "You own " + Consumable.ToString ();
 			// The balance and the inventory are saved together so a purchase is not paid for
 			// without the item.
