@@ -150,7 +150,7 @@ public class Controls2_0 : MonoBehaviour {
 	{
 		if (Calculator > 0)
 		{
-			GameObject go =  (GameObject) Instantiate(MoneyShow);
+			GameObject go =  Instantiate(MoneyShow);
 			go.transform.SetParent(this.transform);
 			go.transform.SetAsFirstSibling() ; 
 
@@ -307,7 +307,7 @@ public class Controls2_0 : MonoBehaviour {
 
 			// The ticket prefab is created before the price is taken; a bad index throws with
 			// money untouched.
-			CurrentTicket =  (GameObject) Instantiate (Tickets [int.Parse (sArray [1])]);
+			CurrentTicket =  Instantiate (Tickets [int.Parse (sArray [1])]);
 
 
 			money -= int.Parse (sArray [0]);

@@ -121,20 +121,20 @@ public class MatchThree : MonoBehaviour
 		for(int i=0; i<MatchingNumbers.childCount; i++)
 		{
 			string text = MatchingNumbers.GetChild (i).GetComponentInChildren<TextMesh> ().text;
-			float num = int.Parse (text.Remove(0, 1));
+			float amount = int.Parse (text.Remove(0, 1));
 			int divider = 0;
-			while (num >= 1000)
+			while (amount >= 1000)
 			{
-				num /= 1000;
+				amount /= 1000;
 				divider++;
 			}
 			if(divider == 2)
 			{
-				MatchingNumbers.GetChild (i).GetComponentInChildren<TextMesh> ().text = "$" + num.ToString () + "M";
+				MatchingNumbers.GetChild (i).GetComponentInChildren<TextMesh> ().text = "$" + amount.ToString () + "M";
 			}
 			else if(divider == 1)
 			{
-				MatchingNumbers.GetChild (i).GetComponentInChildren<TextMesh> ().text = "$" + num.ToString () + "K";
+				MatchingNumbers.GetChild (i).GetComponentInChildren<TextMesh> ().text = "$" + amount.ToString () + "K";
 			}
 		}
 

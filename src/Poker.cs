@@ -204,16 +204,16 @@ public class Poker : MonoBehaviour {
 
         for (int i = 0; i < 5; i++)
         {
-            int rando;
-            if (WinningHands.TryGetValue(i, out rando))
+            int prize;
+            if (WinningHands.TryGetValue(i, out prize))
             {
-                PrizesTransform.GetChild(i).GetComponentInChildren<TextMesh>().text = (rando).ToString("C0");
+                PrizesTransform.GetChild(i).GetComponentInChildren<TextMesh>().text = (prize).ToString("C0");
 
                 // Ties go to the champion; the prize is paid only when the score is strictly
                 // greater.
                 if (Hands[i].TotalHandValue > ChampionHand.TotalHandValue)
                 {
-                    earnings += rando;
+                    earnings += prize;
                     if (Controls2_0._Controls.Glasses > 0)
                     {
                         PrizesTransform.GetChild(i).GetComponentInChildren<TextMesh>().color = Color.white;
@@ -533,7 +533,7 @@ public class Poker : MonoBehaviour {
 
 
             bool fail = false, fail1 = false, royalflush = false, straightflush = false, flush = false, fourofakind = false, straight = false, threeofakind = false;
-            int temp1 = 0;
+            int threeOfAKindValue = 0;
             String temp = String.Empty;
 
             List<int> AllCards = new List<int>();
@@ -609,7 +609,7 @@ public class Poker : MonoBehaviour {
                     }
                     // Trips are remembered but returned only after flush and straight are ruled
                     // out, since those rank higher.
-                    temp1 = HandtypeValues.ThreeOfakind + returnCardValue(i);
+                    threeOfAKindValue = HandtypeValues.ThreeOfakind + returnCardValue(i);
                     threeofakind = true;
                      
                 }
@@ -626,7 +626,7 @@ public class Poker : MonoBehaviour {
                 if (SuitCount[i] >= 5)
                 {
                     flush = true;
-                    int temp2 = 0;
+                    int flushHighCard = 0;
 
                     // The flush is scored by the highest card of the flush suit; its ace was moved
                     // to i * 13 + 13.
@@ -634,12 +634,12 @@ public class Poker : MonoBehaviour {
                     {
                         if (AllCards.Contains(i * 13 + j))
                         {
-                            temp2 = j;
+                            flushHighCard = j;
                             break;
                         }
                     }
 
-                    return HandtypeValues.Flush + returnCardValueFromIndex(temp2);
+                    return HandtypeValues.Flush + returnCardValueFromIndex(flushHighCard);
                 }
 
             }
@@ -682,7 +682,7 @@ public class Poker : MonoBehaviour {
             }
             //end of straith
 
-            if (threeofakind) return temp1;
+            if (threeofakind) return threeOfAKindValue;
 
 
 
@@ -745,10 +745,10 @@ public class Poker : MonoBehaviour {
         /// </summary>
         int returnCardValue(int n)
         {
-            int num = n;
-            num %= 13;
-            if (num == 0) return 13;
-            else return num;
+            int rank = n;
+            rank %= 13;
+            if (rank == 0) return 13;
+            else return rank;
         }
 
 

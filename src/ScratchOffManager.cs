@@ -272,11 +272,11 @@ public class ScratchOffManager : MonoBehaviour, RealTimeMultiplayerListener
         // Pads seconds under 10 with a zero, so 125 shows as "2:05" and not "2:5".
         if(seconds % 60 > 9)
         {
-            Timer.text = (int)(seconds / 60) + ":" + (seconds % 60);
+            Timer.text = (seconds / 60) + ":" + (seconds % 60);
         }
         else
         {
-            Timer.text = (int)(seconds / 60) + ":" + "0" + (seconds % 60);
+            Timer.text = (seconds / 60) + ":" + "0" + (seconds % 60);
         }
     }
 
@@ -395,8 +395,8 @@ public class ScratchOffManager : MonoBehaviour, RealTimeMultiplayerListener
             BombButton.interactable = false;
             
 
-            string burnIt = "B" + wire;
-            byte[] messageToSend = System.Text.Encoding.ASCII.GetBytes(burnIt);
+            string bomb = "B" + wire;
+            byte[] messageToSend = System.Text.Encoding.ASCII.GetBytes(bomb);
 
             Debug.Log(System.Text.Encoding.ASCII.GetString(messageToSend));
 

@@ -175,7 +175,7 @@ public class Shrines : MonoBehaviour {
 					ScratchG += ScratchGain;
 				}
 				Bonuses [1] = ScratchG.ToString ();
-				Debug.Log ((float)(System.Math.Pow ((double)ScratchGainage, (.1)) - 1));
+				Debug.Log ((float)(System.Math.Pow (ScratchGainage, (.1)) - 1));
 				unlockAchievement ();
 				File.WriteAllLines (Path.Combine(Application.persistentDataPath, "Shrines"), Bonuses);
 

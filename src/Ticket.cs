@@ -177,9 +177,9 @@ public class Ticket : MonoBehaviour {
 			RaycastHit hit;
             // True when the pointer has moved since the last scratch, so holding still does not
             // keep wearing the same spot.
-            bool CursorStopped = (Input.mousePosition != PreviousTouch);
+            bool CursorMoved = (Input.mousePosition != PreviousTouch);
             // GameOver stops scratching once every cover collider is gone.
-            if (Physics.Raycast (Camera.main.ScreenPointToRay (touch), out hit) && !GameOver && CursorStopped) {
+            if (Physics.Raycast (Camera.main.ScreenPointToRay (touch), out hit) && !GameOver && CursorMoved) {
 
                 if (ScratchParticles) {
                     em.enabled = true;

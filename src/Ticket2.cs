@@ -141,8 +141,8 @@ public class Ticket2 : MonoBehaviour {
 			touch = Input.mousePosition;
 			touch.z = 0f;
 			RaycastHit hit;
-            bool CursorStopped = (Input.mousePosition != PreviousTouch);
-            if (Physics.Raycast (Camera.main.ScreenPointToRay (touch), out hit) && !GameOver && CursorStopped) {
+            bool CursorMoved = (Input.mousePosition != PreviousTouch);
+            if (Physics.Raycast (Camera.main.ScreenPointToRay (touch), out hit) && !GameOver && CursorMoved) {
 				// Unlike Ticket, this ignores the ScratchingParticles setting and always emits
 				// while scratching.
 				em.enabled = true;

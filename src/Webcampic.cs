@@ -9,9 +9,9 @@ using UnityEngine.SceneManagement;
 /// </summary>
 public class Webcampic : MonoBehaviour
 {
-    public WebCamTexture a;
+    public WebCamTexture CameraTexture;
     public WebCamDevice[] devices;
-    public int i;
+    public int CameraIndex;
     public GameObject Picture;
     string path;
     public GameObject Facebookpicture;
@@ -36,15 +36,15 @@ public class Webcampic : MonoBehaviour
             File.Delete(path);
         }
 
-        i = 0;
+        CameraIndex = 0;
         devices = WebCamTexture.devices;
-        a = new WebCamTexture();
+        CameraTexture = new WebCamTexture();
         // The texture is only played and shown when a camera exists; with no devices the plane
         // keeps its scene material.
         if (devices.Length > 0) {
-            a.Stop();
-            a.Play();
-            GetComponent<Renderer>().material.mainTexture = a;
+            CameraTexture.Stop();
+            CameraTexture.Play();
+            GetComponent<Renderer>().material.mainTexture = CameraTexture;
         }
 
         // Half alpha marks the button as unavailable, and disabling the collider keeps the raycast
@@ -80,13 +80,13 @@ public class Webcampic : MonoBehaviour
                 Debug.Log(hit.collider.name);
                 if (hit.collider.name == "Switch" && devices.Length > 0)
                 {
-                    i++;
-                    a.Stop();
+                    CameraIndex++;
+                    CameraTexture.Stop();
                     // The texture is stopped before deviceName changes because the device cannot
-                    // be switched while it is playing. The modulo wraps i over the camera list:
-                    // with 2 cameras, i = 3 picks devices[1].
-                    a.deviceName = devices[i % (devices.Length)].name;
-                    a.Play();
+                    // be switched while it is playing. The modulo wraps CameraIndex over the camera
+                    // list: with 2 cameras, CameraIndex = 3 picks devices[1].
+                    CameraTexture.deviceName = devices[CameraIndex % (devices.Length)].name;
+                    CameraTexture.Play();
                 }
                 else if (hit.collider.name == "Rotate")
                 {
@@ -99,9 +99,9 @@ public class Webcampic : MonoBehaviour
 
                     // Pause holds the current frame on the plane, and SaveImage reads that frame
                     // back from the screen at the end of this frame.
-                    a.Pause();
+                    CameraTexture.Pause();
                     StartCoroutine(SaveImage());
-                    a.Stop();
+                    CameraTexture.Stop();
 
                     GooglePlay.sInstance.UnlockAchievement("YOUR_ACHIEVEMENT_ID");
 
@@ -111,7 +111,7 @@ public class Webcampic : MonoBehaviour
                 }
                 else if (hit.collider.name == "Skip")
                 {
-                    a.Stop();
+                    CameraTexture.Stop();
 
                     //clear URLToSend
                     PlayerPrefs.DeleteKey("URLToSend");
@@ -124,14 +124,14 @@ public class Webcampic : MonoBehaviour
                 }
                 else if (hit.collider.name == "FB")
                 {
-                    a.Stop();
+                    CameraTexture.Stop();
                     File.Copy(Path.Combine(Application.persistentDataPath, "FBICON.png"), path);
 
                     //change the URLType to Facebook
-                    string[] asdf = File.ReadAllLines(Path.Combine(Application.persistentDataPath, "IconURLS"));
-                    asdf[2] = "0";
+                    string[] iconURLs = File.ReadAllLines(Path.Combine(Application.persistentDataPath, "IconURLS"));
+                    iconURLs[2] = "0";
                     File.Delete(Path.Combine(Application.persistentDataPath, "IconURLS"));
-                    File.WriteAllLines(Path.Combine(Application.persistentDataPath, "IconURLS"), asdf);
+                    File.WriteAllLines(Path.Combine(Application.persistentDataPath, "IconURLS"), iconURLs);
 
                     StartCoroutine(LoadImage("FBICON.png"));
                     Invoke("PlayGame", 2.5f);
@@ -139,15 +139,15 @@ public class Webcampic : MonoBehaviour
                 else if (hit.collider.name == "G+")
                 {
                     Debug.Log("Hit");
-                    a.Stop();
+                    CameraTexture.Stop();
                     File.Copy(Path.Combine(Application.persistentDataPath, "GoogleIcon.png"), path);
                     StartCoroutine(LoadImage("GoogleIcon.png"));
 
                     //change URLType Google
-                    string[] asdf = File.ReadAllLines(Path.Combine(Application.persistentDataPath, "IconURLS"));
-                    asdf[2] = "1";
+                    string[] iconURLs = File.ReadAllLines(Path.Combine(Application.persistentDataPath, "IconURLS"));
+                    iconURLs[2] = "1";
                     File.Delete(Path.Combine(Application.persistentDataPath, "IconURLS"));
-                    File.WriteAllLines(Path.Combine(Application.persistentDataPath, "IconURLS"), asdf);
+                    File.WriteAllLines(Path.Combine(Application.persistentDataPath, "IconURLS"), iconURLs);
 
                     Invoke("PlayGame", 2.5f);
                 }
@@ -175,7 +175,7 @@ public class Webcampic : MonoBehaviour
     /// </summary>
     void RotateImage()
     {
-        a.Stop();
+        CameraTexture.Stop();
         float z, x, y;
         x = transform.localScale.x;
         y = transform.localScale.y;
@@ -200,8 +200,8 @@ public class Webcampic : MonoBehaviour
         // 360 reads back as 0.
         transform.eulerAngles = new Vector3(0, 0, Mathf.Round(transform.eulerAngles.z));
         transform.localScale = new Vector3(y, x, 1);
-        a.Pause();
-        a.Play();
+        CameraTexture.Pause();
+        CameraTexture.Play();
     }
 
     /// <summary>
@@ -213,8 +213,8 @@ public class Webcampic : MonoBehaviour
         Texture T = GetComponent<Renderer>().material.mainTexture;
         Bounds B = GetComponent<Renderer>().bounds;
 
-        Debug.Log(a.width);
-        Debug.Log(a.height);
+        Debug.Log(CameraTexture.width);
+        Debug.Log(CameraTexture.height);
 
         float x = Camera.main.WorldToScreenPoint(new Vector3(transform.position.x - 1.0f, transform.position.y, 0)).x;
         Debug.Log(x);
@@ -247,8 +247,8 @@ public class Webcampic : MonoBehaviour
     /// </summary>
     void SnapLegacy()
     {
-        Texture2D tex = new Texture2D(a.width, a.height);
-        tex.SetPixels(a.GetPixels());
+        Texture2D tex = new Texture2D(CameraTexture.width, CameraTexture.height);
+        tex.SetPixels(CameraTexture.GetPixels());
         File.WriteAllBytes(path, tex.EncodeToPNG());
 
         //save the positiuons for the ssItems
