@@ -81,7 +81,7 @@ public class RobertTicket : Ticket
             if (chance < 3 * Luck)
             {
                 Debug.Log("Success");
-                bool KeyPlaced = false;
+                bool StackPlaced = false;
 
                 do
                 {
@@ -93,13 +93,13 @@ public class RobertTicket : Ticket
                     // already counted.
                     if (!WinningNums.Contains(int.Parse(prizes[0])))
                     {
-                        KeyPlaced = true;
+                        StackPlaced = true;
                         // Once a slot's text is cleared its number can no longer be parsed, so the
                         // placement must not repeat on it.
                         LuckyNumbers.GetChild(RandomIndex).GetComponentInChildren<TextMesh>().text = "";
-                        GameObject LuckyKey = GameObject.Instantiate(Stack);
-                        LuckyKey.transform.parent = LuckyNumbers.GetChild(RandomIndex).transform;
-                        LuckyKey.transform.localPosition = new Vector3(0, 0, 0);
+                        GameObject LuckyStack = GameObject.Instantiate(Stack);
+                        LuckyStack.transform.parent = LuckyNumbers.GetChild(RandomIndex).transform;
+                        LuckyStack.transform.localPosition = new Vector3(0, 0, 0);
                         earnings += 50;
                     }
 
@@ -108,7 +108,7 @@ public class RobertTicket : Ticket
                     if (attempts > 20)
                         break;
 
-                } while (!KeyPlaced);
+                } while (!StackPlaced);
 
             }
 
@@ -122,7 +122,7 @@ public class RobertTicket : Ticket
             if (chance < 1 * Luck)
             {
                 Debug.Log("Success2");
-                bool KeyPlaced = false;
+                bool BagPlaced = false;
 
                 do
                 {
@@ -132,7 +132,7 @@ public class RobertTicket : Ticket
 
                     if (!WinningNums.Contains(int.Parse(prizes[0])))
                     {
-                        KeyPlaced = true;
+                        BagPlaced = true;
                         LuckyNumbers.GetChild(RandomIndex).GetComponentInChildren<TextMesh>().text = "";
                         GameObject LuckyBag = GameObject.Instantiate(Bag);
                         LuckyBag.transform.parent = LuckyNumbers.GetChild(RandomIndex).transform;
@@ -144,7 +144,7 @@ public class RobertTicket : Ticket
                     if (attempts > 20)
                         break;
 
-                } while (!KeyPlaced);
+                } while (!BagPlaced);
 
             }
         }
