@@ -72,30 +72,30 @@ public class Dumpster : MonoBehaviour {
 	{
 		// The int overload returns 0 to 100, so each branch covers whole-number bands, e.g. above
 		// 95 is 5 of 101 values.
-		float num = UnityEngine.Random.Range (0, 101);
-		if (num > 95) {
+		float roll = UnityEngine.Random.Range (0, 101);
+		if (roll > 95) {
 			Status.text = "You found two Jacked Stacked Candy Bars! Rejoice!";
 			EnergyLevels._EnergyLevels.IncreaseEnergy (70);
 
-		} else if (num > 70) {
+		} else if (roll > 70) {
 			//Above Median: Jacked Stacked
 			Status.text = "You found a Jacked Stacked Candy Bars! Nice!";
 			EnergyLevels._EnergyLevels.IncreaseEnergy (35);
 
 
-		} else if (num > 50) {
+		} else if (roll > 50) {
 			//Loaded Chocolate Bar Godly
 			Status.text = "You found two Loaded Chocolate Bar Godlys! MMM!";
 			EnergyLevels._EnergyLevels.IncreaseEnergy (30);
 
 
-		} else if (num > 30) {
+		} else if (roll > 30) {
 			// 100G's
 			Status.text = "You found two 100G's Candy Bars! Sweet!";
 			EnergyLevels._EnergyLevels.IncreaseEnergy (10);
 
 
-		} else if (num > 5) {
+		} else if (roll > 5) {
 			//100g's
 			Status.text = "You found a 100G's Candy Bar! Awesome sorta!";
 			EnergyLevels._EnergyLevels.IncreaseEnergy (5);
@@ -125,37 +125,37 @@ public class Dumpster : MonoBehaviour {
 
 	void Pills()
 	{
-		float num = UnityEngine.Random.Range (0, 101);
+		float roll = UnityEngine.Random.Range (0, 101);
 
 
-		if (num > 99) {
+		if (roll > 99) {
 			Status.text = "You found a Zeus! HURRAY!";
 			EnergyLevels._EnergyLevels.IncreaseWeariness (33);
 
-		} else if (num > 95) {
+		} else if (roll > 95) {
 
 			Status.text = "You found Half a Zeus! Excellent!";
 			EnergyLevels._EnergyLevels.IncreaseWeariness (20);
 
 
-		} else if (num > 85) {
+		} else if (roll > 85) {
 			Status.text = "You found a Wide Awake! Awesome!";
 			EnergyLevels._EnergyLevels.IncreaseWeariness (13);
 
 
-		} else if (num > 60) {
+		} else if (roll > 60) {
 			Status.text = "You found a Max Caff! Congratulations!";
 			EnergyLevels._EnergyLevels.IncreaseWeariness (5);
 
 
-		} else if (num > 50) {
+		} else if (roll > 50) {
 			Status.text = "You found half a Max Caff! Decent!";
 			EnergyLevels._EnergyLevels.IncreaseWeariness (5);
 
 		} 
 
 
-		else if (num > 10) { //Nothing
+		else if (roll > 10) { //Nothing
 			Status.text = "You didn't find anything"; 
 			} else {
 				Status.text = "Strange gunk rubs off onto your skin and gets strangely absorbed. A sudden wave of exhaustion overcomes you" ;
@@ -178,21 +178,21 @@ public class Dumpster : MonoBehaviour {
 	{
 		// Thresholds scale with Luck; a Luck of 100 or more makes every dive pay at least the
 		// Jester's Quest tier.
-		float num = UnityEngine.Random.Range (0, 100.01f);
+		float roll = UnityEngine.Random.Range (0, 100.01f);
 
-		if (num < 0.00000001f * Controls2_0._Controls.Luck) {
+		if (roll < 0.00000001f * Controls2_0._Controls.Luck) {
 			Status.text = "You found unclaimed winning Highway Robbery tickets!";
 			Controls2_0._Controls.IncrementMoneyRemote (Mathf.CeilToInt(UnityEngine.Random.Range (5, 5 * Controls2_0._Controls.Luck / 2 )) );
-		} else if (num < 0.000001f * Controls2_0._Controls.Luck) {
+		} else if (roll < 0.000001f * Controls2_0._Controls.Luck) {
 			Status.text = "You found unclaimed winning The Whole Cat and Caboodle tickets!";
 			Controls2_0._Controls.IncrementMoneyRemote (Mathf.CeilToInt(UnityEngine.Random.Range (5, 4 * Controls2_0._Controls.Luck / 2 ) ));
-		} else if (num < 0.0001f * Controls2_0._Controls.Luck) {
+		} else if (roll < 0.0001f * Controls2_0._Controls.Luck) {
 			Status.text = "You found unclaimed winning G.E.O to C.E.O tickets!";
 			Controls2_0._Controls.IncrementMoneyRemote (Mathf.CeilToInt(UnityEngine.Random.Range (5,3 * Controls2_0._Controls.Luck / 2)));
-		} else if (num < 0.1f * Controls2_0._Controls.Luck) {
+		} else if (roll < 0.1f * Controls2_0._Controls.Luck) {
 			Status.text = "You found unclaimed winning Jerry's Jackpot tickets!";
 			Controls2_0._Controls.IncrementMoneyRemote (Mathf.CeilToInt(UnityEngine.Random.Range (5,2 * Controls2_0._Controls.Luck / 25)));
-		} else if (num < 1f * Controls2_0._Controls.Luck) {
+		} else if (roll < 1f * Controls2_0._Controls.Luck) {
 			Status.text = "You found unclaimed winning Jester's Quest tickets!";
 			Controls2_0._Controls.IncrementMoneyRemote (Mathf.CeilToInt(UnityEngine.Random.Range (5, 1 * Controls2_0._Controls.Luck / 100)));
 		} else {

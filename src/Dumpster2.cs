@@ -61,7 +61,7 @@ public class Dumpster2 : MonoBehaviour
     void SpawnBags()
     {      
 
-        Rigidbody BoomBoi = (Rigidbody)Rigidbody.Instantiate(GarbageBag) ;
+        Rigidbody BoomBoi = Rigidbody.Instantiate(GarbageBag) ;
         // The integer Random.Range leaves out its maximum, so x runs from -17 to 16. The bag
         // starts below at y -20 and is launched upward at 20 units per second.
         BoomBoi.transform.position = new Vector3(Random.Range(-17, 17), -20, transform.position.z);

@@ -60,7 +60,7 @@ public class Enemy : MonoBehaviour
         // The fraction blocked is 0.06D/(1+0.06D). With defense 10 that is 0.375, so damage 8
         // deals 5.
         DamageDeal = (1 - combatmanager.TotalDefense * 0.06f / (1 + 0.06f * combatmanager.TotalDefense)) * damage;
-        DamageDeal = (float)System.Math.Round((double)DamageDeal, 2);
+        DamageDeal = (float)System.Math.Round(DamageDeal, 2);
         GetComponentInChildren<Text>().text = position + " " + Name + " dealt " + DamageDeal.ToString() + " damage to you!";
         EnergyLevels._EnergyLevels.TakeDamage(DamageDeal);
     }

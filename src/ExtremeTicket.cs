@@ -117,8 +117,8 @@ public class ExtremeTicket : MonoBehaviour
 			{
 				int Price = ScratchMatchPrizes[j-1];
 
-				double Community = RandGen.NextDouble() * 100;
-				if(Community < (ScratchMatchChances[j-1]*Luck))
+				double PrizeProbability = RandGen.NextDouble() * 100;
+				if(PrizeProbability < (ScratchMatchChances[j-1]*Luck))
 				{
 					int WinningNum = WinningNums[Random.Range(0, WinningNums.Count)];
 
@@ -139,8 +139,7 @@ public class ExtremeTicket : MonoBehaviour
 				{
 					LuckyNum = Random.Range(1, 51);
 				}
-				int LessWinningNum = LuckyNum;
-				LuckyNumbers.GetChild(i).GetComponentInChildren<Text>().text = LessWinningNum + "\n$" + ScratchMatchPrizes[Random.Range(0, ScratchMatchPrizes.Length)];
+				LuckyNumbers.GetChild(i).GetComponentInChildren<Text>().text = LuckyNum + "\n$" + ScratchMatchPrizes[Random.Range(0, ScratchMatchPrizes.Length)];
 			}
 		}
 
@@ -150,9 +149,9 @@ public class ExtremeTicket : MonoBehaviour
 			{
 				int Price = Game1Prizes[j-1];
 
-				double Community = RandGen.NextDouble() * 100;
+				double PrizeProbability = RandGen.NextDouble() * 100;
 				// Unlike the other two games, these chances are not scaled by Luck.
-				if(Community < Game1Chances [j-1])
+				if(PrizeProbability < Game1Chances [j-1])
 				{
 					earnings += Price;
 
@@ -178,8 +177,8 @@ public class ExtremeTicket : MonoBehaviour
 			{
 				int Price = Game2Prizes[j-1];
 
-				double Community = RandGen.NextDouble() * 100;
-				if(Community < (Game2Chances [j-1]*Luck))
+				double PrizeProbability = RandGen.NextDouble() * 100;
+				if(PrizeProbability < (Game2Chances [j-1]*Luck))
 				{
 					earnings += Price;
 
